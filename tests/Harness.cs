@@ -169,7 +169,7 @@ namespace RALNEVAN.Tests
             }
         }
 
-        public static Form1 Connect(Line line)
+        public static Form1 Connect()
         {
             Form1 form = Open();
             form.Press("btn_connect");
