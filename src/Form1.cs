@@ -1257,7 +1257,7 @@ namespace RALNEVAN
                 btn_data_save.Enabled = false;
                 cb_delay.Enabled = false;
                 cb_time.Enabled = false;
-                // timer1 is enabled when sampling starts and on pause, and disabled on continue.
+                // timer1 is enabled when sampling starts, on pause and on continue.
                 timer1.Enabled = true;
                 isPause = false;
                 m_ErrSendTimes = 0;
@@ -1316,7 +1316,7 @@ namespace RALNEVAN
                 isPause = false;
                 btn_read.Enabled = false;
                 btn_data_save.Enabled = false;
-                timer1.Enabled = false;
+                timer1.Enabled = true;
 
                 if (isNewType)
                 {

@@ -52,7 +52,14 @@ namespace RALNEVAN.Tests
             Form1.m_SerialPort.Close();
             foreach (Process process in processes)
             {
-                process.Kill();
+                // socat ends by itself once the program's end of the pair is closed, and the meter with it.
+                try
+                {
+                    process.Kill();
+                }
+                catch (InvalidOperationException)
+                {
+                }
                 process.WaitForExit();
             }
             Environment.SetEnvironmentVariable("PNP_ENTITIES", null);
