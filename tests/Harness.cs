@@ -75,13 +75,42 @@ namespace RALNEVAN.Tests
     {
         public static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", ".."));
 
-        public static Form1 Open(string culture = "en-US")
+        /// <summary>
+        /// Creates and shows Form1 as Program does, runs the body, then closes the window.
+        /// </summary>
+        public static void Window(Action<Form1> body, string culture = "en-US")
         {
             Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
             Form1 form = new Form1();
             form.Show();
             Application.DoEvents();
-            return form;
+            try
+            {
+                body(form);
+            }
+            finally
+            {
+                if (!form.IsDisposed)
+                {
+                    Answer(form.Close);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Connects a new window to the far end of the line, runs the body, then closes both.
+        /// </summary>
+        public static void Connected(Line line, Action<Form1> body)
+        {
+            using (line)
+            {
+                Window(form =>
+                {
+                    form.Press("btn_connect");
+                    Assert.True(Until(() => form.Get<Button>("btn_start").Enabled), "connected");
+                    body(form);
+                });
+            }
         }
 
         public static T Get<T>(this Form1 form, string name)
@@ -163,25 +192,6 @@ namespace RALNEVAN.Tests
                 timer.Dispose();
             }
             return texts;
-        }
-
-        /// <summary>
-        /// Closes the form, answering its question with OK.
-        /// </summary>
-        public static void Shut(Form1 form)
-        {
-            if (!form.IsDisposed)
-            {
-                Answer(form.Close);
-            }
-        }
-
-        public static Form1 Connect()
-        {
-            Form1 form = Open();
-            form.Press("btn_connect");
-            Assert.True(Until(() => form.Get<Button>("btn_start").Enabled), "connected");
-            return form;
         }
     }
 }

@@ -29,69 +29,55 @@ namespace RALNEVAN.Tests
         [Fact]
         public void Save_stored_data_writes_the_list_or_says_it_is_empty()
         {
-            using (Line line = new Line("8C 01"))
+            Line line = new Line("8C 01");
+            Ui.Connected(line, form =>
             {
-                Form1 form = Ui.Connect();
-                try
-                {
-                    form.Get<Button>("btn_save").Enabled = true;
-                    Assert.Equal(new[] { Empty }, Ui.Answer(() => form.Press("btn_save")));
+                form.Get<Button>("btn_save").Enabled = true;
+                Assert.Equal(new[] { Empty }, Ui.Answer(() => form.Press("btn_save")));
 
-                    form.Press("btn_read");
-                    Assert.True(Ui.Until(() => form.Rows("lv_data").Count == 39));
-                    Assert.Equal(new[] { "Data export excel success!" }, Ui.Answer(() => form.Press("btn_save"), DialogResult.OK, line.Dir));
-                    ISheet sheet = Sheet(Path.Combine(line.Dir, DateTime.Now.ToString("yyyy-MM-dd") + "-Data.xls"));
-                    Assert.Equal(new[] { "No.", "Wavelength(nm)", "Power(dBm)" }, Cells(sheet.GetRow(0)));
-                    Assert.Equal(new[] { "1", "1310", "-23.45" }, Cells(sheet.GetRow(1)));
-                    Assert.Equal(new[] { "39", "----", "----" }, Cells(sheet.GetRow(39)));
-                }
-                finally
-                {
-                    Ui.Shut(form);
-                }
-            }
+                form.Press("btn_read");
+                Assert.True(Ui.Until(() => form.Rows("lv_data").Count == 39));
+                Assert.Equal(new[] { "Data export excel success!" }, Ui.Answer(() => form.Press("btn_save"), DialogResult.OK, line.Dir));
+                ISheet sheet = Sheet(Path.Combine(line.Dir, DateTime.Now.ToString("yyyy-MM-dd") + "-Data.xls"));
+                Assert.Equal(new[] { "No.", "Wavelength(nm)", "Power(dBm)" }, Cells(sheet.GetRow(0)));
+                Assert.Equal(new[] { "1", "1310", "-23.45" }, Cells(sheet.GetRow(1)));
+                Assert.Equal(new[] { "39", "----", "----" }, Cells(sheet.GetRow(39)));
+            });
         }
 
         [Fact]
         public void Save_live_data_writes_the_list_or_says_it_is_empty()
         {
-            using (Line line = new Line("8C 01"))
+            Line line = new Line("8C 01");
+            Ui.Connected(line, form =>
             {
-                Form1 form = Ui.Connect();
-                try
-                {
-                    form.Get<ComboBox>("cb_delay").SelectedIndex = 0;
-                    form.Press("btn_start");
-                    form.Press("btn_start");
-                    Assert.Equal(new[] { Empty }, Ui.Answer(() => form.Press("btn_data_save")));
+                form.Get<ComboBox>("cb_delay").SelectedIndex = 0;
+                form.Press("btn_start");
+                form.Press("btn_start");
+                Assert.Equal(new[] { Empty }, Ui.Answer(() => form.Press("btn_data_save")));
 
-                    form.Press("btn_start");
-                    Assert.True(Ui.Until(() => form.Rows("lv_rl_data").Count >= 2));
-                    form.Press("btn_start");
-                    Ui.Wait(300);
-                    Assert.Equal(new[] { "Data export excel success!" }, Ui.Answer(() => form.Press("btn_data_save"), DialogResult.OK, line.Dir));
-                    ISheet sheet = Sheet(Path.Combine(line.Dir, DateTime.Now.ToString("yyyy-MM-dd") + "-RTData.xls"));
-                    Assert.Equal(new[] { "No.", "System Time", "Wavelength(nm)", "Power(dBm)" }, Cells(sheet.GetRow(0)));
-                    Assert.Equal(form.Rows("lv_rl_data")[0].Row(), Cells(sheet.GetRow(1)));
-                    Assert.Equal(form.Rows("lv_rl_data").Count, sheet.LastRowNum);
-                }
-                finally
-                {
-                    Ui.Shut(form);
-                }
-            }
+                form.Press("btn_start");
+                Assert.True(Ui.Until(() => form.Rows("lv_rl_data").Count >= 2));
+                form.Press("btn_start");
+                Ui.Wait(300);
+                Assert.Equal(new[] { "Data export excel success!" }, Ui.Answer(() => form.Press("btn_data_save"), DialogResult.OK, line.Dir));
+                ISheet sheet = Sheet(Path.Combine(line.Dir, DateTime.Now.ToString("yyyy-MM-dd") + "-RTData.xls"));
+                Assert.Equal(new[] { "No.", "System Time", "Wavelength(nm)", "Power(dBm)" }, Cells(sheet.GetRow(0)));
+                Assert.Equal(form.Rows("lv_rl_data")[0].Row(), Cells(sheet.GetRow(1)));
+                Assert.Equal(form.Rows("lv_rl_data").Count, sheet.LastRowNum);
+            });
         }
 
         [Fact]
         public void Backup_keeps_running_after_pause_and_continue_and_writes_RTDataTemp()
         {
-            string directory = Environment.CurrentDirectory;
-            using (Line line = new Line("8C 01"))
+            Line line = new Line("8C 01");
+            Ui.Connected(line, form =>
             {
-                Form1 form = Ui.Connect();
+                string directory = Environment.CurrentDirectory;
+                Environment.CurrentDirectory = line.Dir;
                 try
                 {
-                    Environment.CurrentDirectory = line.Dir;
                     System.Windows.Forms.Timer backup = form.Get<System.Windows.Forms.Timer>("timer1");
                     form.Get<ComboBox>("cb_delay").SelectedIndex = 0;
                     form.Press("btn_start");
@@ -109,46 +95,36 @@ namespace RALNEVAN.Tests
                 finally
                 {
                     Environment.CurrentDirectory = directory;
-                    Ui.Shut(form);
                 }
-            }
+            });
         }
 
         [Fact]
         public void Language_menu_relabels_the_window_except_during_a_run()
         {
-            using (new Line("8C 01"))
+            Ui.Connected(new Line("8C 01"), form =>
             {
-                Form1 form = Ui.Connect();
-                try
-                {
-                    form.Get<ToolStripMenuItem>("tsmi_ch").PerformClick();
-                    Assert.Equal("手持式仪表分析软件", form.Text);
-                    Assert.Equal("实时数据", form.Get<Button>("btn_start").Text);
-                    form.Get<ToolStripMenuItem>("traditionalChineseToolStripMenuItem").PerformClick();
-                    Assert.Equal("手持式儀錶分析軟件", form.Text);
-                    Assert.Equal("實時數據", form.Get<Button>("btn_start").Text);
-                    form.Get<ToolStripMenuItem>("tsmi_en").PerformClick();
-                    Assert.Equal("Hand-held Instrument Analysis Software", form.Text);
+                form.Get<ToolStripMenuItem>("tsmi_ch").PerformClick();
+                Assert.Equal("手持式仪表分析软件", form.Text);
+                Assert.Equal("实时数据", form.Get<Button>("btn_start").Text);
+                form.Get<ToolStripMenuItem>("traditionalChineseToolStripMenuItem").PerformClick();
+                Assert.Equal("手持式儀錶分析軟件", form.Text);
+                Assert.Equal("實時數據", form.Get<Button>("btn_start").Text);
+                form.Get<ToolStripMenuItem>("tsmi_en").PerformClick();
+                Assert.Equal("Hand-held Instrument Analysis Software", form.Text);
 
-                    form.Press("btn_start");
-                    Assert.Equal(new[] { "The software is being tested. Please change the language later." },
-                        Ui.Answer(() => form.Get<ToolStripMenuItem>("tsmi_ch").PerformClick()));
-                    Assert.Equal("Hand-held Instrument Analysis Software", form.Text);
-                    Assert.Equal("PAUSE", form.Get<Button>("btn_start").Text);
-                }
-                finally
-                {
-                    Ui.Shut(form);
-                }
-            }
+                form.Press("btn_start");
+                Assert.Equal(new[] { "The software is being tested. Please change the language later." },
+                    Ui.Answer(() => form.Get<ToolStripMenuItem>("tsmi_ch").PerformClick()));
+                Assert.Equal("Hand-held Instrument Analysis Software", form.Text);
+                Assert.Equal("PAUSE", form.Get<Button>("btn_start").Text);
+            });
         }
 
         [Fact]
         public void About_shows_the_version_and_Close_asks_first()
         {
-            Form1 form = Ui.Open();
-            try
+            Ui.Window(form =>
             {
                 Assert.Equal(new[] { "Software Version：V0.2.5" }, Ui.Answer(() => form.Get<ToolStripMenuItem>("tsmi_about").PerformClick()));
                 Assert.Equal(new[] { "The software will be closed! Are you sure to continue?" }, Ui.Answer(form.Close, DialogResult.Cancel));
@@ -156,11 +132,7 @@ namespace RALNEVAN.Tests
                 Assert.True(form.Visible);
                 Ui.Answer(form.Close, DialogResult.OK);
                 Assert.True(form.IsDisposed);
-            }
-            finally
-            {
-                Ui.Shut(form);
-            }
+            });
         }
 
         [Fact]
@@ -188,8 +160,7 @@ namespace RALNEVAN.Tests
                     }
                 }) { IsBackground = true };
                 peer.Start();
-                Form1 form = Ui.Open();
-                try
+                Ui.Window(form =>
                 {
                     Assert.Equal(new[] { "Disconnect from device" }, Ui.Answer(() =>
                     {
@@ -200,11 +171,7 @@ namespace RALNEVAN.Tests
                     Assert.True(form.Get<ComboBox>("cb_port").Enabled);
                     Assert.False(form.Get<Button>("btn_read").Enabled);
                     Assert.False(form.Get<Button>("btn_start").Enabled);
-                }
-                finally
-                {
-                    Ui.Shut(form);
-                }
+                });
             }
         }
     }

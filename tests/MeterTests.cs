@@ -12,116 +12,82 @@ namespace RALNEVAN.Tests
         [InlineData("9C 00")]
         public void Connect_enables_upload_and_collection_for_either_family(string version)
         {
-            using (new Line(version))
+            Ui.Connected(new Line(version), form =>
             {
-                Form1 form = Ui.Connect();
-                try
-                {
-                    Assert.True(form.Get<Button>("btn_read").Enabled);
-                    Assert.False(form.Get<Button>("btn_connect").Enabled);
-                    Assert.True(form.Get<ComboBox>("cb_delay").Enabled);
-                }
-                finally
-                {
-                    Ui.Shut(form);
-                }
-            }
+                Assert.True(form.Get<Button>("btn_read").Enabled);
+                Assert.False(form.Get<Button>("btn_connect").Enabled);
+                Assert.True(form.Get<ComboBox>("cb_delay").Enabled);
+            });
         }
 
         [Fact]
         public void Connect_asks_for_the_device_or_for_a_port()
         {
-            Form1 form = Ui.Open();
-            try
+            Ui.Window(form =>
             {
                 Assert.Equal(new[] { "please open the device and connect to computer first!" }, Ui.Answer(() => form.Press("btn_connect")));
-            }
-            finally
-            {
-                Ui.Shut(form);
-            }
+            });
             using (new Line())
             {
-                form = Ui.Open();
-                try
+                Ui.Window(form =>
                 {
                     form.Get<ComboBox>("cb_port").SelectedIndex = -1;
                     Assert.Equal(new[] { "please choose the port of the device!" }, Ui.Answer(() => form.Press("btn_connect")));
                     Assert.False(Form1.m_SerialPort.IsOpen);
-                }
-                finally
-                {
-                    Ui.Shut(form);
-                }
+                });
             }
         }
 
         [Fact]
         public void Upload_lists_the_39_stored_records_against_the_range()
         {
-            using (new Line("8C 01"))
+            Ui.Connected(new Line("8C 01"), form =>
             {
-                Form1 form = Ui.Connect();
-                try
-                {
-                    form.Press("btn_read");
-                    Assert.True(Ui.Until(() => form.Rows("lv_data").Count == 39));
-                    string[][] rows = form.Rows("lv_data").Cast<ListViewItem>().Select(Ui.Row).ToArray();
-                    Assert.Equal(new[] { "1", "1310", "-23.45" }, rows[0]);
-                    Assert.Equal(new[] { "2", "1550", "-10.20" }, rows[1]);
-                    Assert.Equal(new[] { "3", "850", "-35.50" }, rows[2]);
-                    Assert.Equal(new[] { "4", "1300", "5.00" }, rows[3]);
-                    Assert.Equal(new[] { "5", "1490", "LO" }, rows[4]);
-                    Assert.Equal(new[] { "6", "1625", "HI" }, rows[5]);
-                    Assert.All(rows.Skip(6), row => Assert.Equal(new[] { "----", "----" }, row.Skip(1)));
-                    Assert.Equal(234, form.Get<ProgressBar>("data_Rx").Value);
-                    Assert.True(form.Get<Button>("btn_save").Enabled);
-                }
-                finally
-                {
-                    Ui.Shut(form);
-                }
-            }
+                form.Press("btn_read");
+                Assert.True(Ui.Until(() => form.Rows("lv_data").Count == 39));
+                string[][] rows = form.Rows("lv_data").Cast<ListViewItem>().Select(Ui.Row).ToArray();
+                Assert.Equal(new[] { "1", "1310", "-23.45" }, rows[0]);
+                Assert.Equal(new[] { "2", "1550", "-10.20" }, rows[1]);
+                Assert.Equal(new[] { "3", "850", "-35.50" }, rows[2]);
+                Assert.Equal(new[] { "4", "1300", "5.00" }, rows[3]);
+                Assert.Equal(new[] { "5", "1490", "LO" }, rows[4]);
+                Assert.Equal(new[] { "6", "1625", "HI" }, rows[5]);
+                Assert.All(rows.Skip(6), row => Assert.Equal(new[] { "----", "----" }, row.Skip(1)));
+                Assert.Equal(234, form.Get<ProgressBar>("data_Rx").Value);
+                Assert.True(form.Get<Button>("btn_save").Enabled);
+            });
         }
 
         [Fact]
         public void Live_collection_pauses_continues_stops_and_clears()
         {
-            using (new Line("8C 01"))
+            Ui.Connected(new Line("8C 01"), form =>
             {
-                Form1 form = Ui.Connect();
-                try
-                {
-                    ListView.ListViewItemCollection rows = form.Rows("lv_rl_data");
-                    form.Get<ComboBox>("cb_delay").SelectedIndex = 0;
-                    form.Press("btn_start");
-                    Assert.True(Ui.Until(() => rows.Count >= 3));
-                    string[] first = rows[0].Row();
-                    Assert.Equal("1", first[0]);
-                    Assert.Equal(new[] { "1310", "-23.45" }, first.Skip(2));
-                    Assert.Equal(new[] { "1550", "-10.20" }, rows[1].Row().Skip(2));
+                ListView.ListViewItemCollection rows = form.Rows("lv_rl_data");
+                form.Get<ComboBox>("cb_delay").SelectedIndex = 0;
+                form.Press("btn_start");
+                Assert.True(Ui.Until(() => rows.Count >= 3));
+                string[] first = rows[0].Row();
+                Assert.Equal("1", first[0]);
+                Assert.Equal(new[] { "1310", "-23.45" }, first.Skip(2));
+                Assert.Equal(new[] { "1550", "-10.20" }, rows[1].Row().Skip(2));
 
-                    form.Press("btn_start");
-                    Assert.Equal("Continue", form.Get<Button>("btn_start").Text);
-                    Ui.Wait(400);
-                    int paused = rows.Count;
-                    Ui.Wait(800);
-                    Assert.Equal(paused, rows.Count);
+                form.Press("btn_start");
+                Assert.Equal("Continue", form.Get<Button>("btn_start").Text);
+                Ui.Wait(400);
+                int paused = rows.Count;
+                Ui.Wait(800);
+                Assert.Equal(paused, rows.Count);
 
-                    form.Press("btn_start");
-                    Assert.True(Ui.Until(() => rows.Count >= paused + 2));
+                form.Press("btn_start");
+                Assert.True(Ui.Until(() => rows.Count >= paused + 2));
 
-                    Assert.Equal(new[] { "The RT data collection will be stopped! Are you sure to continue?" }, Ui.Answer(() => form.Press("btn_stop")));
-                    Assert.Equal("CLEAR", form.Get<Button>("btn_stop").Text);
-                    form.Press("btn_stop");
-                    Assert.Empty(rows);
-                    Assert.Equal("Collect RT Data", form.Get<Button>("btn_start").Text);
-                }
-                finally
-                {
-                    Ui.Shut(form);
-                }
-            }
+                Assert.Equal(new[] { "The RT data collection will be stopped! Are you sure to continue?" }, Ui.Answer(() => form.Press("btn_stop")));
+                Assert.Equal("CLEAR", form.Get<Button>("btn_stop").Text);
+                form.Press("btn_stop");
+                Assert.Empty(rows);
+                Assert.Equal("Collect RT Data", form.Get<Button>("btn_start").Text);
+            });
         }
     }
 }

@@ -29,22 +29,14 @@ namespace RALNEVAN.Tests
         [InlineData("8D 03", 33, -39, -20)]
         public void Older_version_reply_sets_the_range_of_stored_readings(string version, double max, double minSM, double minMM)
         {
-            using (new Line(version, R("850", minMM - 0.01), R("1300", minMM), R("850", max + 0.01),
-                R("1310", minSM - 0.01), R("1490", minMM - 0.01), R("1550", max + 0.01), R("1625", max - 0.37)))
+            Ui.Connected(new Line(version, R("850", minMM - 0.01), R("1300", minMM), R("850", max + 0.01),
+                R("1310", minSM - 0.01), R("1490", minMM - 0.01), R("1550", max + 0.01), R("1625", max - 0.37)), form =>
             {
-                Form1 form = Ui.Connect();
-                try
-                {
-                    form.Press("btn_read");
-                    Assert.True(Ui.Until(() => form.Rows("lv_data").Count == 39));
-                    string[] powers = form.Rows("lv_data").Cast<ListViewItem>().Take(7).Select(i => i.Row()[2]).ToArray();
-                    Assert.Equal(new[] { "LO", F(minMM), "HI", "LO", F(minMM - 0.01), "HI", F(max - 0.37) }, powers);
-                }
-                finally
-                {
-                    Ui.Shut(form);
-                }
-            }
+                form.Press("btn_read");
+                Assert.True(Ui.Until(() => form.Rows("lv_data").Count == 39));
+                string[] powers = form.Rows("lv_data").Cast<ListViewItem>().Take(7).Select(i => i.Row()[2]).ToArray();
+                Assert.Equal(new[] { "LO", F(minMM), "HI", "LO", F(minMM - 0.01), "HI", F(max - 0.37) }, powers);
+            });
         }
 
         /// <summary>
@@ -53,21 +45,13 @@ namespace RALNEVAN.Tests
         [Fact]
         public void Newer_version_reply_sets_one_range_and_reads_floats()
         {
-            using (new Line("9C 02", "850 -79.01", "1550 49.01", "1490 -52.25"))
+            Ui.Connected(new Line("9C 02", "850 -79.01", "1550 49.01", "1490 -52.25"), form =>
             {
-                Form1 form = Ui.Connect();
-                try
-                {
-                    form.Press("btn_start");
-                    Assert.True(Ui.Until(() => form.Rows("lv_rl_data").Count >= 3, 20000));
-                    string[] rows = form.Rows("lv_rl_data").Cast<ListViewItem>().Select(i => i.Row()[2] + " " + i.Row()[3]).ToArray();
-                    Assert.Equal(new[] { "850 LO", "1550 HI", "1490 -52.25" }, rows.Take(3));
-                }
-                finally
-                {
-                    Ui.Shut(form);
-                }
-            }
+                form.Press("btn_start");
+                Assert.True(Ui.Until(() => form.Rows("lv_rl_data").Count >= 3, 20000));
+                string[] rows = form.Rows("lv_rl_data").Cast<ListViewItem>().Select(i => i.Row()[2] + " " + i.Row()[3]).ToArray();
+                Assert.Equal(new[] { "850 LO", "1550 HI", "1490 -52.25" }, rows.Take(3));
+            });
         }
 
         [Fact]
@@ -82,8 +66,7 @@ namespace RALNEVAN.Tests
                 new[] { "24 h", "7  d", "30  d", "120  d" },
                 new[] { "24 h", "7  d", "30  d", "360  d" },
             };
-            Form1 form = Ui.Open();
-            try
+            Ui.Window(form =>
             {
                 ComboBox time = form.Get<ComboBox>("cb_time");
                 for (int cycle = 0; cycle < durations.Length; cycle++)
@@ -92,11 +75,7 @@ namespace RALNEVAN.Tests
                     Assert.Equal(durations[cycle], time.Items.Cast<string>());
                     Assert.Equal(0, time.SelectedIndex);
                 }
-            }
-            finally
-            {
-                Ui.Shut(form);
-            }
+            });
         }
     }
 }

@@ -14,19 +14,20 @@ namespace RALNEVAN.Tests
         public void Window_speaks_the_culture_and_lists_the_CH340_ports(string culture, string title, string connect)
         {
             Environment.SetEnvironmentVariable("PNP_ENTITIES", "Communications Port (COM1);USB-SERIAL CH340 (/dev/ttyUSB7)");
-            Form1 form = Ui.Open(culture);
             try
             {
-                Assert.Equal(title, form.Text);
-                Assert.Equal(connect, form.Get<Button>("btn_connect").Text);
-                ComboBox ports = form.Get<ComboBox>("cb_port");
-                Assert.Equal(new object[] { "/dev/ttyUSB7" }, ports.Items.Cast<object>());
-                Assert.Equal(0, ports.SelectedIndex);
+                Ui.Window(form =>
+                {
+                    Assert.Equal(title, form.Text);
+                    Assert.Equal(connect, form.Get<Button>("btn_connect").Text);
+                    ComboBox ports = form.Get<ComboBox>("cb_port");
+                    Assert.Equal(new object[] { "/dev/ttyUSB7" }, ports.Items.Cast<object>());
+                    Assert.Equal(0, ports.SelectedIndex);
+                }, culture);
             }
             finally
             {
                 Environment.SetEnvironmentVariable("PNP_ENTITIES", null);
-                Ui.Shut(form);
             }
         }
     }
