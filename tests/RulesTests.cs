@@ -40,13 +40,20 @@ namespace RALNEVAN.Tests
         }
 
         /// <summary>
-        /// The newer family has one range for every reply and sends its readings as floats.
+        /// The newer family has one range for every reply and both wavelength groups, and sends
+        /// its 1000 stored records and its live readings as floats.
         /// </summary>
         [Fact]
         public void Newer_version_reply_sets_one_range_and_reads_floats()
         {
-            Ui.Connected(new Line("9C 02", "850 -79.01", "1550 49.01", "1490 -52.25"), form =>
+            Ui.Connected(new Line("9C 02", "850 -79.01", "1550 49.01", "1490 -52.25", "1300 49.01", "1310 -79.01"), form =>
             {
+                form.Press("btn_read");
+                Assert.True(Ui.Until(() => form.Rows("lv_data").Count == 1000, 40000));
+                string[] stored = form.Rows("lv_data").Cast<ListViewItem>().Select(i => i.Row()[1] + " " + i.Row()[2]).ToArray();
+                Assert.Equal(new[] { "850 LO", "1550 HI", "1490 -52.25", "1300 HI", "1310 LO" }, stored.Take(5));
+                Assert.All(stored.Skip(5), row => Assert.Equal("---- ----", row));
+
                 form.Press("btn_start");
                 Assert.True(Ui.Until(() => form.Rows("lv_rl_data").Count >= 3, 20000));
                 string[] rows = form.Rows("lv_rl_data").Cast<ListViewItem>().Select(i => i.Row()[2] + " " + i.Row()[3]).ToArray();

@@ -5,11 +5,16 @@
 //   RECORDS  a text file, one "wavelength power" a line, "----" for a record with no reading
 // It echoes each new command byte and answers its repeat: 0x81 with the version, 0x8B with the
 // stored block (padded with no-reading records to 39 or 1000), 0x93 with the next record in turn.
+// The newer family answers 0x8B at once with its block and no echo, as the program's 60 s first
+// poll expects; the older family echoes it and sends the block on the repeat.
+// It takes the line's time: before each answer it waits as long as the command byte and the
+// answer take at 2400 baud, 10 bits a byte, then writes the answer whole.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 
 namespace Meter
 {
@@ -40,7 +45,12 @@ namespace Meter
                 while ((b = input.ReadByte()) >= 0)
                 {
                     byte[] reply = new byte[0];
-                    if (b != pending)
+                    if (b == 0x8B && isNewType)
+                    {
+                        reply = block;
+                        pending = -1;
+                    }
+                    else if (b != pending)
                     {
                         reply = new[] { (byte)b };
                         pending = b;
@@ -55,6 +65,7 @@ namespace Meter
                             reply = records[next++ % records.Count];
                         pending = -1;
                     }
+                    Thread.Sleep((1 + reply.Length) * 10 * 1000 / 2400);
                     output.Write(reply, 0, reply.Length);
                     output.Flush();
                 }
