@@ -118,7 +118,7 @@ int tcflush(int fd, int queue)
     static int (*real_tcflush)(int, int);
     if (!real_tcflush)
         real_tcflush = (int (*)(int, int))dlsym(RTLD_NEXT, "tcflush");
-    if (fd >= 0 && fd < MAX_FDS && queue != TCOFLUSH)
+    if (holds(fd) && queue != TCOFLUSH)
         held_len[fd] = 0;
     return real_tcflush(fd, queue);
 }
@@ -128,7 +128,7 @@ int close(int fd)
     static int (*real_close)(int);
     if (!real_close)
         real_close = (int (*)(int))dlsym(RTLD_NEXT, "close");
-    if (fd >= 0 && fd < MAX_FDS)
+    if (holds(fd))
         held_len[fd] = 0;
     return real_close(fd);
 }
