@@ -54,10 +54,11 @@ namespace RALNEVAN.Tests
                 Assert.Equal(new[] { "850 LO", "1550 HI", "1490 -52.25", "1300 HI", "1310 LO" }, stored.Take(5));
                 Assert.All(stored.Skip(5), row => Assert.Equal("---- ----", row));
 
+                form.Get<ComboBox>("cb_delay").SelectedIndex = 0;
                 form.Press("btn_start");
-                Assert.True(Ui.Until(() => form.Rows("lv_rl_data").Count >= 3, 20000));
-                string[] rows = form.Rows("lv_rl_data").Cast<ListViewItem>().Select(i => i.Row()[2] + " " + i.Row()[3]).ToArray();
-                Assert.Equal(new[] { "850 LO", "1550 HI", "1490 -52.25" }, rows.Take(3));
+                Assert.Empty(Ui.Answer(() => Ui.Until(() => form.Rows("lv_rl_data").Count >= 3)));
+                string[] rows = form.Rows("lv_rl_data").Cast<ListViewItem>().Select(i => i.Row()[0] + " " + i.Row()[2] + " " + i.Row()[3]).ToArray();
+                Assert.Equal(new[] { "1 850 LO", "2 1550 HI", "3 1490 -52.25" }, rows.Take(3));
             });
         }
 

@@ -5,8 +5,8 @@
 //   RECORDS  a text file, one "wavelength power" a line, "----" for a record with no reading
 // It echoes each new command byte and answers its repeat: 0x81 with the version, 0x8B with the
 // stored block (padded with no-reading records to 39 or 1000), 0x93 with the next record in turn.
-// The newer family answers 0x8B at once with its block and no echo, as the program's 60 s first
-// poll expects; the older family echoes it and sends the block on the repeat.
+// The newer family answers 0x8B and 0x93 at once with no echo, as the program's single polls
+// expect (60 s after 0x8B, 100 ms after 0x93); the older family echoes them and answers the repeat.
 // It takes the line's time: before each answer it waits as long as the command byte and the
 // answer take at 2400 baud, 10 bits a byte, then writes the answer whole.
 using System;
@@ -45,12 +45,9 @@ namespace Meter
                 while ((b = input.ReadByte()) >= 0)
                 {
                     byte[] reply = new byte[0];
-                    if (b == 0x8B && isNewType)
-                    {
-                        reply = block;
-                        pending = -1;
-                    }
-                    else if (b != pending)
+                    if (isNewType && (b == 0x8B || b == 0x93))
+                        pending = b;
+                    if (b != pending)
                     {
                         reply = new[] { (byte)b };
                         pending = b;
