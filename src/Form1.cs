@@ -592,7 +592,23 @@ namespace RALNEVAN
                    }
                    //设置端口号
                    SetPortParam(sdSerialPort);
-                   m_SerialPort.Open();
+                   // A port held by another program cannot be opened: Windows refuses access,
+                   // Mono reports the device busy.
+                   try
+                   {
+                       m_SerialPort.Open();
+                   }
+                   catch (Exception ex) when (ex is UnauthorizedAccessException || ex is IOException)
+                   {
+                       cb_port.Enabled = true;
+                       if(language == 0)
+                           MessageBox.Show("无法打开端口,可能已被其他程序占用!","提示");
+                       else if(language == 1)
+                           MessageBox.Show("無法打開端口,可能已被其他程式佔用!","提示");
+                       else
+                           MessageBox.Show("the port can not be opened, it may be in use by another program!", "Tips");
+                       return;
+                   }
                    //连接串口前先清除串口的缓冲区数据  
                    m_SerialPort.DiscardInBuffer();
                    /* 实时更新界面 */
@@ -676,7 +692,8 @@ namespace RALNEVAN
             // The only framing is the number of bytes waiting when the timer fires. One byte is a
             // command echo, two bytes are the version reply, dataBytes is a stored-data dump and
             // measureBytes is one live reading. Any other count goes to the retry branch. A reply
-            // caught half-arrived is therefore treated as an error, not buffered.
+            // caught half-arrived is therefore treated as an error, and its bytes are discarded
+            // there so that the next count starts afresh.
             int bytes = m_SerialPort.BytesToRead;//字节  
             if (bytes > 0)
             {
@@ -1064,6 +1081,7 @@ namespace RALNEVAN
                 // The counter holds consecutive failures and is reset by every good reply. The
                 // port is dropped on the sixth one, when the count first exceeds MAX_ERRRESEND.
                 m_ErrSendTimes++;
+                m_SerialPort.DiscardInBuffer();
 
                 if (m_ErrSendTimes > MAX_ERRRESEND)
                 {

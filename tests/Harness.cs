@@ -40,6 +40,34 @@ namespace RALNEVAN.Tests
             Environment.SetEnvironmentVariable("PNP_ENTITIES", "USB-SERIAL CH340 (" + Port + ")");
         }
 
+        /// <summary>
+        /// Answers on the far end in the test's place: each byte the program sends is handed to
+        /// the answer with the far end's output, which is flushed after it.
+        /// </summary>
+        public void Peer(Action<int, Stream> answer)
+        {
+            Thread peer = new Thread(() =>
+            {
+                try
+                {
+                    using (FileStream input = new FileStream(Far, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                    using (FileStream output = new FileStream(Far, FileMode.Open, FileAccess.Write, FileShare.ReadWrite))
+                    {
+                        int b;
+                        while ((b = input.ReadByte()) >= 0)
+                        {
+                            answer(b, output);
+                            output.Flush();
+                        }
+                    }
+                }
+                catch (IOException)
+                {
+                }
+            }) { IsBackground = true };
+            peer.Start();
+        }
+
         private void Run(string program, string arguments)
         {
             ProcessStartInfo info = new ProcessStartInfo(program, arguments) { UseShellExecute = false };

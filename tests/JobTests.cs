@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
@@ -141,25 +140,7 @@ namespace RALNEVAN.Tests
             using (Line line = new Line())
             {
                 // The far end answers every byte with three, which no reply is.
-                Thread peer = new Thread(() =>
-                {
-                    try
-                    {
-                        using (FileStream input = new FileStream(line.Far, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-                        using (FileStream output = new FileStream(line.Far, FileMode.Open, FileAccess.Write, FileShare.ReadWrite))
-                        {
-                            while (input.ReadByte() >= 0)
-                            {
-                                output.Write(new byte[] { 1, 2, 3 }, 0, 3);
-                                output.Flush();
-                            }
-                        }
-                    }
-                    catch (IOException)
-                    {
-                    }
-                }) { IsBackground = true };
-                peer.Start();
+                line.Peer((b, output) => output.Write(new byte[] { 1, 2, 3 }, 0, 3));
                 Ui.Window(form =>
                 {
                     Assert.Equal(new[] { "Disconnect from device" }, Ui.Answer(() =>

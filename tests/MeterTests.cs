@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -36,6 +38,16 @@ namespace RALNEVAN.Tests
                     Assert.False(Form1.m_SerialPort.IsOpen);
                 });
             }
+            using (Line line = new Line())
+            {
+                // A port that cannot be opened, held by another program or, here, gone from its name.
+                File.Delete(line.Port);
+                Ui.Window(form =>
+                {
+                    Assert.Equal(new[] { "the port can not be opened, it may be in use by another program!" }, Ui.Answer(() => form.Press("btn_connect")));
+                    Assert.True(form.Get<ComboBox>("cb_port").Enabled);
+                });
+            }
         }
 
         [Fact]
@@ -55,6 +67,48 @@ namespace RALNEVAN.Tests
                 Assert.All(rows.Skip(6), row => Assert.Equal(new[] { "----", "----" }, row.Skip(1)));
                 Assert.Equal(234, form.Get<ProgressBar>("data_Rx").Value);
                 Assert.True(form.Get<Button>("btn_save").Enabled);
+            });
+        }
+
+        [Fact]
+        public void Upload_still_lists_the_records_after_a_poll_finds_the_block_half_arrived()
+        {
+            byte[] block = new byte[234];
+            new byte[] { 0x03, 0x01, 0x02, 0x03, 0x04, 0x05 }.CopyTo(block, 0);
+            for (int i = 6; i < block.Length; i += 6)
+            {
+                block[i] = 0x0A;
+            }
+            Line line = new Line();
+            // An older meter that echoes each new command and answers its repeat; its first block
+            // stops after 100 bytes for longer than the program's 1 s wait.
+            int pending = -1;
+            bool split = true;
+            line.Peer((b, output) =>
+            {
+                if (b != pending)
+                {
+                    output.WriteByte((byte)b);
+                    pending = b;
+                    return;
+                }
+                pending = -1;
+                if (b == 0x81)
+                {
+                    output.Write(new byte[] { 0x8C, 0x01 }, 0, 2);
+                    return;
+                }
+                output.Write(block, 0, 100);
+                output.Flush();
+                Thread.Sleep(split ? 1500 : 0);
+                split = false;
+                output.Write(block, 100, 134);
+            });
+            Ui.Connected(line, form =>
+            {
+                form.Press("btn_read");
+                Assert.Empty(Ui.Answer(() => Ui.Until(() => form.Rows("lv_data").Count == 39)));
+                Assert.Equal(new[] { "1", "1310", "-23.45" }, form.Rows("lv_data")[0].Row());
             });
         }
 
