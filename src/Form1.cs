@@ -124,8 +124,7 @@ namespace RALNEVAN
                     {
                         if (hardInfo.Properties[propKey].Value != null)
                         {
-                            String strInfo = hardInfo.Properties[propKey].Value.ToString();
-                            strs.Add(strInfo);
+                            strs.Add(hardInfo.Properties[propKey].Value.ToString());
                         }
                     }
                 }
@@ -407,7 +406,7 @@ namespace RALNEVAN
             byte[] buffer = new byte[s.Length / 2];
             for (int i = 0; i < s.Length; i += 2)
             {
-                buffer[i / 2] = (byte)Convert.ToByte(s.Substring(i, 2), 16);
+                buffer[i / 2] = Convert.ToByte(s.Substring(i, 2), 16);
             }
             return buffer;
         }
@@ -710,11 +709,9 @@ namespace RALNEVAN
             if (bytes == 1)
             {
                 byte[] ReadBuffer = new byte[1];
-                int[] ReadBufferint = new int[1];
                 for (int i = 0; i < bytes; i++)
                 {
-                    ReadBufferint[i] = m_SerialPort.ReadByte();
-                    ReadBuffer[i] = (byte)(ReadBufferint[i]);
+                    ReadBuffer[i] = (byte)m_SerialPort.ReadByte();
                 }
                 string resultAfterHerdCheck = ByteArrayToHexString(ReadBuffer);
                 // ByteArrayToHexString leaves a trailing space after every byte. It is cut here so
@@ -756,11 +753,9 @@ namespace RALNEVAN
             else if (bytes == 2)//2个字节  
             {
                 byte[] ReadBuffer = new byte[bytes];
-                int[] ReadBufferint = new int[bytes];
                 for (int i = 0; i < bytes; i++)
                 {
-                    ReadBufferint[i] = m_SerialPort.ReadByte();
-                    ReadBuffer[i] = (byte)(ReadBufferint[i]);
+                    ReadBuffer[i] = (byte)m_SerialPort.ReadByte();
                 }
                 string resultAfterHerdCheck = ByteArrayToHexString(ReadBuffer);
                 resultAfterHerdCheck=resultAfterHerdCheck.Substring(0, resultAfterHerdCheck.Length - 1);
@@ -878,11 +873,9 @@ namespace RALNEVAN
                     for (int i = 0; i < 39; i++)
                     {
                         byte[] ReadBuffer = new byte[6];
-                        int[] ReadBufferint = new int[6];
                         for (int j = 0; j < 6; j++)
                         {
-                            ReadBufferint[j] = m_SerialPort.ReadByte();
-                            ReadBuffer[j] = (byte)(ReadBufferint[j]);
+                            ReadBuffer[j] = (byte)m_SerialPort.ReadByte();
                         }
                         LD.Add(ReadBuffer);
                     }
@@ -892,19 +885,16 @@ namespace RALNEVAN
                     for (int i = 0; i < 1000; i++)
                     {
                         byte[] ReadBuffer = new byte[5];
-                        int[] ReadBufferint = new int[5];
                         for (int j = 0; j < 5; j++)
                         {
-                            ReadBufferint[j] = m_SerialPort.ReadByte();
-                            ReadBuffer[j] = (byte)(ReadBufferint[j]);
+                            ReadBuffer[j] = (byte)m_SerialPort.ReadByte();
                         }
                         LD.Add(ReadBuffer);
                     }
                 }
                 for (int m = 0; m < LD.Count; m++)
                 {
-                    int sl = m + 1;
-                    ListViewItem item = new ListViewItem(sl.ToString());
+                    ListViewItem item = new ListViewItem((m + 1).ToString());
 
                     byte[] buffer = LD[m];
 
@@ -1005,11 +995,9 @@ namespace RALNEVAN
             else if (bytes == measureBytes)//实时数据
             {
                 byte[] ReadBuffer = new byte[bytes];
-                int[] ReadBufferint = new int[bytes];
                 for (int i = 0; i < bytes; i++)
                 {
-                    ReadBufferint[i] = m_SerialPort.ReadByte();
-                    ReadBuffer[i] = (byte)(ReadBufferint[i]);
+                    ReadBuffer[i] = (byte)m_SerialPort.ReadByte();
                 }
                 // index was raised by timerTest when the command went out. A reply that never
                 // arrives leaves a gap in the numbering.
@@ -1608,7 +1596,7 @@ namespace RALNEVAN
 
                 // The columns take their names from the list headers, so the sheet headings follow
                 // the current interface language.
-                dataTable.Columns.Add(lv_data.Columns[i].Text.Trim().ToString());
+                dataTable.Columns.Add(lv_data.Columns[i].Text.Trim());
             }
             //添加行
             for (int i = 0; i < lv_data.Items.Count; i++)
@@ -1686,9 +1674,8 @@ namespace RALNEVAN
                 string path = openFileDialog.SelectedPath;
                 //设置文件名称
                 string name = System.DateTime.Now.ToString("yyyy-MM-dd") + "-RTData";
-                string PathStr = Path.Combine(path, name + ".xls");
 
-                saveToExls(PathStr, 1);
+                saveToExls(Path.Combine(path, name + ".xls"), 1);
             }
         }
 
@@ -1700,7 +1687,7 @@ namespace RALNEVAN
             for (int i = 0; i < lv_rl_data.Columns.Count; i++)
             {
 
-                dataTable.Columns.Add(lv_rl_data.Columns[i].Text.Trim().ToString());
+                dataTable.Columns.Add(lv_rl_data.Columns[i].Text.Trim());
             }
             //添加行
             for (int i = 0; i < lv_rl_data.Items.Count; i++)
