@@ -713,16 +713,16 @@ namespace RALNEVAN
                 {
                     ReadBuffer[i] = (byte)m_SerialPort.ReadByte();
                 }
-                string resultAfterHerdCheck = ByteArrayToHexString(ReadBuffer);
+                string reply = ByteArrayToHexString(ReadBuffer);
                 // ByteArrayToHexString leaves a trailing space after every byte. It is cut here so
                 // the text compares equal to constants such as "81" or "8C 01". Example: {0x8C,
                 // 0x01} gives "8C 01 ", trimmed to "8C 01".
-                resultAfterHerdCheck = resultAfterHerdCheck.Substring(0,resultAfterHerdCheck.Length - 1);
+                reply = reply.Substring(0,reply.Length - 1);
 
                 // The device echoes the command byte and the host answers with the same byte. This
                 // repeats until a reply of another length arrives. A successful exchange resets
                 // the error counter.
-                if (resultAfterHerdCheck == CMD_CHK)
+                if (reply == CMD_CHK)
                 {
                     m_LastCmd = CMD_CHK;
                     SendCommand(CMD_CHK);
@@ -730,7 +730,7 @@ namespace RALNEVAN
                     m_ErrSendTimes = 0;
                     return;
                 }
-                else if (resultAfterHerdCheck == CMD_DCL)
+                else if (reply == CMD_DCL)
                 {
                     m_LastCmd = CMD_DCL;
                     SendCommand(CMD_DCL);
@@ -741,7 +741,7 @@ namespace RALNEVAN
                     m_ErrSendTimes = 0;
                     return;
                 }
-                else if (resultAfterHerdCheck == CMD_RTD)
+                else if (reply == CMD_RTD)
                 {
                     m_LastCmd = CMD_RTD;
                     SendCommand(CMD_RTD);
@@ -757,42 +757,42 @@ namespace RALNEVAN
                 {
                     ReadBuffer[i] = (byte)m_SerialPort.ReadByte();
                 }
-                string resultAfterHerdCheck = ByteArrayToHexString(ReadBuffer);
-                resultAfterHerdCheck=resultAfterHerdCheck.Substring(0, resultAfterHerdCheck.Length - 1);
+                string reply = ByteArrayToHexString(ReadBuffer);
+                reply=reply.Substring(0, reply.Length - 1);
                 // Both version families are recognised by exact text. A new version code has to be
                 // added to one of these lists, or it falls through to the retry branch and the
                 // connection is dropped after repeated failures.
-                if (resultAfterHerdCheck == VAL_AOPA
-                    || resultAfterHerdCheck == VAL_AOPB
-                    || resultAfterHerdCheck == VAL_AOPC
-                    || resultAfterHerdCheck == VAL_AOPD
-                    || resultAfterHerdCheck == VAL_AOUA
-                    || resultAfterHerdCheck == VAL_AOUB
-                    || resultAfterHerdCheck == VAL_AOUC
-                    || resultAfterHerdCheck == VAL_AOUD)
+                if (reply == VAL_AOPA
+                    || reply == VAL_AOPB
+                    || reply == VAL_AOPC
+                    || reply == VAL_AOPD
+                    || reply == VAL_AOUA
+                    || reply == VAL_AOUB
+                    || reply == VAL_AOUC
+                    || reply == VAL_AOUD)
                 {
                     // Only the second byte selects the range, because the first bytes ("8C", "8D")
                     // never contain "00" to "03". Each step raises both limits by roughly 10 dB.
                     // Example: "8D 02" gives max 26, SM min -49, MM min -30.
-                    if (resultAfterHerdCheck.Contains("00"))
+                    if (reply.Contains("00"))
                     {
                         maxPower = 8;
                         minPowerSM = -69;
                         minPowerMM = -50;
                     }
-                    if (resultAfterHerdCheck.Contains("01"))
+                    if (reply.Contains("01"))
                     {
                         maxPower = 18;
                         minPowerSM = -59;
                         minPowerMM = -40;
                     }
-                    if (resultAfterHerdCheck.Contains("02"))
+                    if (reply.Contains("02"))
                     {
                         maxPower = 26;
                         minPowerSM = -49;
                         minPowerMM = -30;
                     }
-                    if (resultAfterHerdCheck.Contains("03"))
+                    if (reply.Contains("03"))
                     {
                         maxPower = 33;
                         minPowerSM = -39;
@@ -819,14 +819,14 @@ namespace RALNEVAN
                     btn_start.Enabled = true;
                     m_ErrSendTimes = 0;
                     return;
-                }else if(resultAfterHerdCheck == NEW_VAL_AOPA 
-                    || resultAfterHerdCheck == NEW_VAL_AOPB
-                    || resultAfterHerdCheck == NEW_VAL_AOPC
-                    || resultAfterHerdCheck == NEW_VAL_AOPD 
-                    || resultAfterHerdCheck == NEW_VAL_AOUA 
-                    || resultAfterHerdCheck == NEW_VAL_AOUB 
-                    || resultAfterHerdCheck == NEW_VAL_AOUC
-                    || resultAfterHerdCheck == NEW_VAL_AOUD)
+                }else if(reply == NEW_VAL_AOPA 
+                    || reply == NEW_VAL_AOPB
+                    || reply == NEW_VAL_AOPC
+                    || reply == NEW_VAL_AOPD 
+                    || reply == NEW_VAL_AOUA 
+                    || reply == NEW_VAL_AOUB 
+                    || reply == NEW_VAL_AOUC
+                    || reply == NEW_VAL_AOUD)
                 {
                     // The newer family uses one fixed range whatever the second byte is. The same
                     // minimum applies to both wavelength groups.
@@ -863,7 +863,7 @@ namespace RALNEVAN
             else if (bytes == dataBytes)//存储数据
             {
                 Console.WriteLine("dataBytes==================: " + dataBytes);
-                List<byte[]> LD = new List<byte[]>();
+                List<byte[]> records = new List<byte[]>();
 
                 if (!isNewType)
                 {
@@ -877,7 +877,7 @@ namespace RALNEVAN
                         {
                             ReadBuffer[j] = (byte)m_SerialPort.ReadByte();
                         }
-                        LD.Add(ReadBuffer);
+                        records.Add(ReadBuffer);
                     }
                 }
                 else
@@ -889,37 +889,37 @@ namespace RALNEVAN
                         {
                             ReadBuffer[j] = (byte)m_SerialPort.ReadByte();
                         }
-                        LD.Add(ReadBuffer);
+                        records.Add(ReadBuffer);
                     }
                 }
-                for (int m = 0; m < LD.Count; m++)
+                for (int m = 0; m < records.Count; m++)
                 {
                     ListViewItem item = new ListViewItem((m + 1).ToString());
 
-                    byte[] buffer = LD[m];
+                    byte[] buffer = records[m];
 
-                    string s_dbm = "0";
-                    bool ifok = false;//判断是否连接到模块
+                    string s_wavelength = "0";
+                    bool noReading = false;//判断是否连接到模块
                     // Byte 0 is a wavelength code. Unknown codes keep "0" and then match neither
                     // LO/HI range check, so the raw power is shown unmarked.
                     if (buffer[0] == 0x01)
-                        s_dbm = "850";
+                        s_wavelength = "850";
                     else if (buffer[0] == 0x02)
-                        s_dbm = "1300";
+                        s_wavelength = "1300";
                     else if (buffer[0] == 0x03)
-                        s_dbm = "1310";
+                        s_wavelength = "1310";
                     else if (buffer[0] == 0x04)
-                        s_dbm = "1490";
+                        s_wavelength = "1490";
                     else if (buffer[0] == 0x05)
-                        s_dbm = "1550";
+                        s_wavelength = "1550";
                     else if (buffer[0] == 0x06)
-                        s_dbm = "1625";
+                        s_wavelength = "1625";
                     else if(buffer[0] == 0x0A)
                     {
                         // Code 0x0A marks a record with no reading. Both columns show "----" and
                         // no range check is applied.
-                        s_dbm = "----";
-                        ifok = true;
+                        s_wavelength = "----";
+                        noReading = true;
                     }
 
                     double power = 0;
@@ -948,7 +948,7 @@ namespace RALNEVAN
 
                     string s_power = power.ToString("F2");
 
-                    if(ifok)
+                    if(noReading)
                         s_power = "----";
                     else
                     {
@@ -956,26 +956,26 @@ namespace RALNEVAN
                         // wavelengths against the SM minimum. Both groups share one maximum.
                         // Example with range "00": 1310 nm at -70 shows LO, 850 nm at -55 shows
                         // LO, and 9 at either shows HI.
-                        if ((s_dbm == "850" || s_dbm =="1300") && power < minPowerMM)
+                        if ((s_wavelength == "850" || s_wavelength =="1300") && power < minPowerMM)
                         {
                             s_power = "LO";
                         }
-                        else if ((s_dbm == "850" || s_dbm == "1300") && power > maxPower)
+                        else if ((s_wavelength == "850" || s_wavelength == "1300") && power > maxPower)
                         {
                             s_power = "HI";
                         }
 
-                        if ((s_dbm == "1310" || s_dbm == "1490" || s_dbm == "1550" || s_dbm == "1625") && power < minPowerSM)
+                        if ((s_wavelength == "1310" || s_wavelength == "1490" || s_wavelength == "1550" || s_wavelength == "1625") && power < minPowerSM)
                         {
                             s_power = "LO";
                         }
-                        else if ((s_dbm == "1310" || s_dbm == "1490" || s_dbm == "1550" || s_dbm == "1625") && power > maxPower)
+                        else if ((s_wavelength == "1310" || s_wavelength == "1490" || s_wavelength == "1550" || s_wavelength == "1625") && power > maxPower)
                         {
                             s_power = "HI";
                         }
                     }
 
-                    item.SubItems.Add(s_dbm);
+                    item.SubItems.Add(s_wavelength);
                     item.SubItems.Add(s_power);
                     lv_data.Items.Add(item);
                     // These updates run once per record, so the buttons end in the same state
@@ -1003,19 +1003,19 @@ namespace RALNEVAN
                 // arrives leaves a gap in the numbering.
                 ListViewItem item = new ListViewItem(index.ToString());
 
-                string s_dbm = "0";
+                string s_wavelength = "0";
                 if (ReadBuffer[0] == 0x01)
-                    s_dbm = "850";
+                    s_wavelength = "850";
                 else if (ReadBuffer[0] == 0x02)
-                    s_dbm = "1300";
+                    s_wavelength = "1300";
                 else if (ReadBuffer[0] == 0x03)
-                    s_dbm = "1310";
+                    s_wavelength = "1310";
                 else if (ReadBuffer[0] == 0x04)
-                    s_dbm = "1490";
+                    s_wavelength = "1490";
                 else if (ReadBuffer[0] == 0x05)
-                    s_dbm = "1550";
+                    s_wavelength = "1550";
                 else if (ReadBuffer[0] == 0x06)
-                    s_dbm = "1625";
+                    s_wavelength = "1625";
 
                 double power = 0;
                 if (!isNewType)
@@ -1039,27 +1039,27 @@ namespace RALNEVAN
                 }
                 string s_power = power.ToString("F2");//保留两位小数
 
-                if ((s_dbm == "850" || s_dbm == "1300") && power < minPowerMM)
+                if ((s_wavelength == "850" || s_wavelength == "1300") && power < minPowerMM)
                 {
                     s_power = "LO";
                 }
-                else if ((s_dbm == "850" || s_dbm == "1300") && power > maxPower)
+                else if ((s_wavelength == "850" || s_wavelength == "1300") && power > maxPower)
                 {
                     s_power = "HI";
                 }
 
-                if ((s_dbm == "1310" || s_dbm == "1490" || s_dbm == "1550" || s_dbm == "1625") && power < minPowerSM)
+                if ((s_wavelength == "1310" || s_wavelength == "1490" || s_wavelength == "1550" || s_wavelength == "1625") && power < minPowerSM)
                 {
                     s_power = "LO";
                 }
-                else if ((s_dbm == "1310" || s_dbm == "1490" || s_dbm == "1550" || s_dbm == "1625") && power > maxPower)
+                else if ((s_wavelength == "1310" || s_wavelength == "1490" || s_wavelength == "1550" || s_wavelength == "1625") && power > maxPower)
                 {
                     s_power = "HI";
                 }
 
 
                 item.SubItems.Add(System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
-                item.SubItems.Add(s_dbm);
+                item.SubItems.Add(s_wavelength);
                 item.SubItems.Add(s_power);
                 lv_rl_data.Items.Add(item);
                 m_ErrSendTimes = 0;
@@ -1611,10 +1611,10 @@ namespace RALNEVAN
                 dataTable.Rows.Add(dr);
             }
 
-            FolderBrowserDialog openFileDialog = new FolderBrowserDialog();
-            if (openFileDialog.ShowDialog() == DialogResult.OK)
+            FolderBrowserDialog folderDialog = new FolderBrowserDialog();
+            if (folderDialog.ShowDialog() == DialogResult.OK)
             {
-                string path = openFileDialog.SelectedPath;
+                string path = folderDialog.SelectedPath;
                 //设置文件名称
                string name = System.DateTime.Now.ToString("yyyy-MM-dd") + "-Data";
 
@@ -1668,10 +1668,10 @@ namespace RALNEVAN
                 return;
             }
 
-            FolderBrowserDialog openFileDialog = new FolderBrowserDialog();
-            if (openFileDialog.ShowDialog() == DialogResult.OK)
+            FolderBrowserDialog folderDialog = new FolderBrowserDialog();
+            if (folderDialog.ShowDialog() == DialogResult.OK)
             {
-                string path = openFileDialog.SelectedPath;
+                string path = folderDialog.SelectedPath;
                 //设置文件名称
                 string name = System.DateTime.Now.ToString("yyyy-MM-dd") + "-RTData";
 
