@@ -112,7 +112,7 @@ namespace RALNEVAN
         /// <param name="hardType">Type of the hard.</param>   
         /// <param name="propKey">The prop key.</param>   
         /// <returns>System.String[].</returns>   
-        private static string[] GetHarewareInfo(HardwareEnum hardType, string propKey)
+        private static string[] GetHardwareInfo(HardwareEnum hardType, string propKey)
         {
             List<string> strs = new List<string>();
             try
@@ -297,7 +297,7 @@ namespace RALNEVAN
         private bool search_right_com_port()
         {
             bool b = false;
-            var s = GetHarewareInfo(HardwareEnum.Win32_PnPEntity, "Name");
+            var s = GetHardwareInfo(HardwareEnum.Win32_PnPEntity, "Name");
 
             bool isWin10 = isSystemWin10();
             foreach (String str in s)
@@ -325,7 +325,7 @@ namespace RALNEVAN
         private bool Check_COM()
         {
             bool b = false;
-            var s = GetHarewareInfo(HardwareEnum.Win32_PnPEntity, "Name");
+            var s = GetHardwareInfo(HardwareEnum.Win32_PnPEntity, "Name");
 
             foreach (String str in s)
             {
